@@ -1,0 +1,24 @@
+// Stand-in for Prism.Core (Prism.Logging): the logger the host hands to the module.
+namespace Prism.Logging
+{
+    public enum Category
+    {
+        Debug,
+        Exception,
+        Info,
+        Warn
+    }
+
+    public enum Priority
+    {
+        None,
+        High,
+        Medium,
+        Low
+    }
+
+    public interface ILoggerFacade
+    {
+        void Log(string message, Category category, Priority priority);
+    }
+}
