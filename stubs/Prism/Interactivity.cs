@@ -88,10 +88,6 @@ namespace System.Windows.Interactivity
         internal void Attach(DependencyObject associatedObject)
         {
             _associatedObject = associatedObject;
-            if (SourceObject == null)
-            {
-                Subscribe(null, associatedObject);
-            }
         }
 
         private void Subscribe(object oldSource, object newSource)

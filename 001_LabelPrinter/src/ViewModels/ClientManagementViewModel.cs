@@ -8,6 +8,7 @@ using Prism.Interactivity.InteractionRequest;
 using Prism.Logging;
 using Prism.Mvvm;
 using Prism.Regions;
+using Shell.Interface.Events;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -60,6 +61,7 @@ namespace LabelPrinter.ViewModels
 			Items = new ObservableCollection<ClientItem>();
 			Items.CollectionChanged += Items_CollectionChanged;
 			NavigationRequest = new InteractionRequest<Confirmation>();
+			eventAggregator.GetEvent<SaveLayoutEvent>().Subscribe(() => View?.SaveLayout(_filesProvider.ClientsGridLayoutFileName));
 		}
 
 		public IClientManagementView View { get; set; }

@@ -28,6 +28,8 @@ namespace LabelPrinter.ViewModels
                 _notification = (PrintDialogConfirmation)value;
                 Offset = _notification.Offset;
                 DefaultOffset = _notification.DefaultOffset;
+                CorrectionX = _notification.CorrectionX;
+                CorrectionY = _notification.CorrectionY;
                 // Setting -1 only takes effect when the index actually changes. When it does,
                 // Offset goes to 0 and the notification is marked invalid until an option is
                 // picked.

@@ -2,6 +2,9 @@ using DevExpress.Xpf.Grid;
 using System.Linq;
 using LabelPrinter.Models;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Windows;
+using LabelPrinter.ViewModels;
 
 namespace LabelPrinter.Views
 {
@@ -16,6 +19,27 @@ namespace LabelPrinter.Views
 
       // Field names rather than column names key the grid's saved layout.
       gdMain.SetValue(DataControlBase.UseFieldNameForSerializationProperty, true);
+      Loaded += ClientManagement_Loaded;
+    }
+
+    /// <summary>
+    /// On the first Loaded the view model is wired by then: the view hands itself over and the saved
+    /// grid layout is restored.
+    /// </summary>
+    private void ClientManagement_Loaded(object sender, RoutedEventArgs e)
+    {
+      Loaded -= ClientManagement_Loaded;
+      var viewModel = (ClientManagementViewModel)DataContext;
+      viewModel.View = this;
+      if (File.Exists(viewModel._filesProvider.ClientsGridLayoutFileName))
+      {
+        gdMain.RestoreLayoutFromXml(viewModel._filesProvider.ClientsGridLayoutFileName);
+      }
+    }
+
+    public void SaveLayout(string fileName)
+    {
+      gdMain.SaveLayoutToXml(fileName);
     }
 
     /// <summary>

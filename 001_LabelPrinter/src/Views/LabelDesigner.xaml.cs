@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.Utils;
 using DevExpress.Xpf.Diagram;
 using LabelPrinter.Services.Files;
 using LabelPrinter.Services.SymbolicNames;

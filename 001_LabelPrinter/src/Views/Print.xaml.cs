@@ -1,4 +1,5 @@
 using LabelPrinter.ViewModels;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -18,7 +19,18 @@ namespace LabelPrinter.Views
     /// </summary>
     private void Print_Loaded(object sender, RoutedEventArgs e)
     {
-      ((PrintViewModel)DataContext).View = this;
+      Loaded -= Print_Loaded;
+      var viewModel = (PrintViewModel)DataContext;
+      if (File.Exists(viewModel._filesProvider.ClientsSelectGridLayoutFileName))
+      {
+        gdClients.RestoreLayoutFromXml(viewModel._filesProvider.ClientsSelectGridLayoutFileName);
+      }
+      viewModel.View = this;
+    }
+
+    public void SaveLayout(string fileName)
+    {
+      gdClients.SaveLayoutToXml(fileName);
     }
 
     public Canvas Canvas => ctrlCanvas;

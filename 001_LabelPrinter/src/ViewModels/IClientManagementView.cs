@@ -1,0 +1,7 @@
+namespace LabelPrinter.ViewModels
+{
+    public interface IClientManagementView
+    {
+        void SaveLayout(string fileName);
+    }
+}

@@ -1,0 +1,26 @@
+using LabelPrinter.Services.Activation;
+using Prism.Mvvm;
+
+namespace LabelPrinter.ViewModels
+{
+    /// <summary>
+    /// The serial number typed into the activation dialog; the module hands it to the activation
+    /// service.
+    /// </summary>
+    public class SerialNumberViewModel : BindableBase
+    {
+        private readonly IActivationService _activationService;
+        private string _serialNumber;
+
+        public SerialNumberViewModel(IActivationService activationService)
+        {
+            _activationService = activationService;
+        }
+
+        public string SerialNumber
+        {
+            get => _serialNumber;
+            set => SetProperty(ref _serialNumber, value);
+        }
+    }
+}

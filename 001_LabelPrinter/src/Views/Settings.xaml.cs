@@ -1,0 +1,10 @@
+namespace LabelPrinter.Views
+{
+  public partial class Settings
+  {
+    public Settings()
+    {
+      InitializeComponent();
+    }
+  }
+}
