@@ -60,6 +60,8 @@ namespace LabelPrinter.ViewModels
                 {
                     SelectedPrinter = AvailablePrinters.FirstOrDefault();
                 }
+                // The setter writes through only on a change, so the fallback is written here too.
+                _notification.SelectedPrinter = SelectedPrinter;
 
                 FontSize = _notification.FontSize;
                 FontFamily = _notification.FontFamily;
