@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress WPF diagram: items are controls on a canvas of the page's size; they
-// are selected by a click and moved (or, from their lower right corner, resized) by dragging.
+// are selected by a click, moved (or, from their lower right corner, resized) by dragging, and
+// removed with Delete.
 // Property changes and added items go through transactions, which Undo and Redo reverse and repeat.
 using System;
 using System.Collections.Generic;
@@ -393,6 +394,26 @@ namespace DevExpress.Xpf.Diagram
             _selectedItems.AddRange(items);
             _selectedItems.ForEach(i => i.BorderBrush = Brushes.DodgerBlue);
             SelectionChanged?.Invoke(this, new DiagramSelectionChangedEventArgs());
+        }
+
+        /// <summary>
+        /// Delete removes the selected items in one transaction.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.Key != Key.Delete)
+            {
+                return;
+            }
+
+            var items = _selectedItems.ToList();
+            ExecuteInTransaction(t => items.ForEach(item =>
+            {
+                Action remove = () => Items.Remove(item);
+                remove();
+                t.AddAction(remove, () => Items.Add(item));
+            }));
         }
 
         private void Canvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
