@@ -19,12 +19,6 @@ namespace DevExpress.Diagram.Core.Shapes
 {
     public class ShapeDescription
     {
-        public ShapeDescription(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
     }
 }
 
@@ -32,20 +26,18 @@ namespace DevExpress.Diagram.Core
 {
     public static class BasicShapes
     {
-        public static ShapeDescription Rectangle { get; } = new ShapeDescription("Rectangle");
+        public static ShapeDescription Rectangle { get; } = new ShapeDescription();
     }
 
     public enum MeasureUnits
     {
         Pixels,
-        Inches,
         Millimeters
     }
 
     public enum ModifySelectionMode
     {
-        ReplaceSelection,
-        AddToSelection
+        ReplaceSelection
     }
 
     public interface ITransaction
@@ -378,9 +370,7 @@ namespace DevExpress.Xpf.Diagram
 
         public void SelectItem(DiagramItem item, ModifySelectionMode modifySelectionMode)
         {
-            var items = modifySelectionMode == ModifySelectionMode.ReplaceSelection ? new List<DiagramItem>() : _selectedItems.ToList();
-            items.Add(item);
-            SelectItems(items);
+            SelectItems(new List<DiagramItem> { item });
         }
 
         private void SelectItems(List<DiagramItem> items)

@@ -31,14 +31,6 @@ namespace Prism.Regions
 
     public class NavigationContext
     {
-        public NavigationContext(string regionName, string source)
-        {
-            RegionName = regionName;
-            Source = source;
-        }
-
-        public string RegionName { get; }
-        public string Source { get; }
     }
 
     public class RegionManager : IRegionManager
@@ -70,7 +62,7 @@ namespace Prism.Regions
         public void RequestNavigate(string regionName, string source)
         {
             var region = _regions[regionName];
-            var context = new NavigationContext(regionName, source);
+            var context = new NavigationContext();
             var key = regionName + "/" + source;
             if (!_views.TryGetValue(key, out var view)
                 || (view.DataContext is INavigationAware reused && !reused.IsNavigationTarget(context)))
