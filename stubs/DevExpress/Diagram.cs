@@ -94,9 +94,6 @@ namespace DevExpress.Xpf.Diagram
         public static readonly DependencyProperty TextAlignmentProperty =
             DependencyProperty.Register(nameof(TextAlignment), typeof(TextAlignment), typeof(DiagramItem), new PropertyMetadata(TextAlignment.Center));
 
-        public static readonly DependencyProperty CanRotateProperty =
-            DependencyProperty.Register(nameof(CanRotate), typeof(bool), typeof(DiagramItem), new PropertyMetadata(true));
-
         public DiagramItem()
         {
             Canvas.SetLeft(this, 0);
@@ -116,20 +113,13 @@ namespace DevExpress.Xpf.Diagram
             set => SetValue(TextAlignmentProperty, value);
         }
 
-        public bool CanRotate
-        {
-            get => (bool)GetValue(CanRotateProperty);
-            set => SetValue(CanRotateProperty, value);
-        }
+        public bool CanRotate { get; set; }
     }
 
     public class DiagramShape : DiagramItem
     {
         public static readonly DependencyProperty ContentProperty =
             DependencyProperty.Register(nameof(Content), typeof(string), typeof(DiagramShape));
-
-        public static readonly DependencyProperty ShapeProperty =
-            DependencyProperty.Register(nameof(Shape), typeof(ShapeDescription), typeof(DiagramShape));
 
         public static readonly DependencyProperty StrokeProperty =
             DependencyProperty.Register(nameof(Stroke), typeof(Brush), typeof(DiagramShape));
@@ -151,11 +141,7 @@ namespace DevExpress.Xpf.Diagram
             set => SetValue(ContentProperty, value);
         }
 
-        public ShapeDescription Shape
-        {
-            get => (ShapeDescription)GetValue(ShapeProperty);
-            set => SetValue(ShapeProperty, value);
-        }
+        public ShapeDescription Shape { get; set; }
 
         public Brush Stroke
         {
@@ -406,8 +392,12 @@ namespace DevExpress.Xpf.Diagram
             }));
         }
 
+        /// <summary>
+        /// Focus is taken first, so an edited text box writes back before the selection changes.
+        /// </summary>
         private void Canvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            Focus();
             var item = e.Source as DiagramItem;
             SelectItems(item == null ? new List<DiagramItem>() : new List<DiagramItem> { item });
             if (item == null)

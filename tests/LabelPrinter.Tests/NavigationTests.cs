@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LabelPrinter.Models;
+using LabelPrinter.Services.Clients;
+using LabelPrinter.Services.LabelFormats;
+using LabelPrinter.Services.Labels;
 using LabelPrinter.Services.Settings;
 using LabelPrinter.ViewModels;
+using Prism.Events;
 using Prism.Regions;
 using Unity;
 using Xunit;
@@ -67,6 +72,26 @@ namespace LabelPrinter.Tests
                 var settings = provider.LoadSettings();
                 Assert.Equal(new object[] { printer, fontSize, fontFamily, "Print" },
                     new object[] { settings.DefaultPrinter, settings.FontSize, settings.FontFamily, settings.LastPage });
+            }
+        }
+
+        [Fact]
+        public void ThePrintPageShowsThePrinterInTheStatusBarOnlyWhileOpen()
+        {
+            using (var module = new TestModule())
+            {
+                module.Resolve<SettingsProvider>().SaveSettings(new SettingsDto("Tiskárna 1", "Print", 14, "Arial"));
+                var statusBar = module.Resolve<RibbonStatusBarModel>();
+                // The preview, the printer and the message box need WPF, which Mono lacks.
+                var viewModel = new PrintViewModel(module.Resolve<LabelsManager>(), module.Resolve<ClientsRepository>(),
+                    module.Resolve<ClientFactory>(), module.Resolve<SettingsProvider>(), null, null,
+                    module.Resolve<LabelFormatProvider>(), statusBar, null, module.Resolve<IEventAggregator>(), module);
+
+                viewModel.OnNavigatedTo(null);
+                Assert.Equal("Tiskárna: Tiskárna 1", statusBar.RightText);
+
+                viewModel.OnNavigatedFrom(null);
+                Assert.Null(statusBar.RightText);
             }
         }
 

@@ -206,6 +206,7 @@ namespace LabelPrinter.ViewModels
 
         public void OnNavigatedFrom(NavigationContext navigationContext)
         {
+            _ribbonStatusBarModel.RightText = null;
         }
     }
 }

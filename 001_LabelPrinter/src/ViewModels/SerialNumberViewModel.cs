@@ -9,12 +9,10 @@ namespace LabelPrinter.ViewModels
     /// </summary>
     public class SerialNumberViewModel : BindableBase
     {
-        private readonly IActivationService _activationService;
         private string _serialNumber;
 
         public SerialNumberViewModel(IActivationService activationService)
         {
-            _activationService = activationService;
         }
 
         public string SerialNumber

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Windows;
+using System.Windows.Markup;
 using Prism.Commands;
 using Prism.Interactivity;
 using DevExpress.Mvvm;
@@ -32,6 +34,8 @@ namespace Shell.Interface.Services
                 MessageBoxResult.OK, MessageBoxResult.Cancel);
             dialogWindow.ResizeMode = ResizeMode.NoResize;
             dialogWindow.SizeToContent = SizeToContent.WidthAndHeight;
+            // Bindings read and write numbers in the user's culture, not WPF's default en-US.
+            dialogWindow.Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
 
             // Only the default button gets the validating command; the other buttons keep their
             // own behaviour.
