@@ -1,6 +1,7 @@
-// Stand-in for the DevExpress WPF image editor: a button showing EditValue (an image) that loads a
-// new one from a file.
+// Stand-in for the DevExpress WPF editors: an image editor, a button showing EditValue (an image)
+// that loads a new one from a file, and the combo-box settings that a grid column edits with.
 using System;
+using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -29,6 +30,21 @@ namespace DevExpress.Xpf.Editors
             {
                 EditValue = new BitmapImage(new Uri(dialog.FileName));
             }
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Editors.Settings
+{
+    public class ComboBoxEditSettings : FrameworkContentElement
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(ComboBoxEditSettings));
+
+        public IEnumerable ItemsSource
+        {
+            get => (IEnumerable)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
         }
     }
 }
