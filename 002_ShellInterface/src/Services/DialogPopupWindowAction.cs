@@ -46,7 +46,7 @@ namespace Shell.Interface.Services
                     var validation = _notification as IConfirmationValidation;
                     // Confirmed is set only for Confirmation notifications; other notifications
                     // just close through the default button.
-                    DelegateCommand command = new DelegateCommand(() =>
+                    Prism.Commands.DelegateCommand command = new Prism.Commands.DelegateCommand(() =>
                         {
                             if (_notification is Prism.Interactivity.InteractionRequest.Confirmation confirmation)
                             {
