@@ -30,6 +30,7 @@ namespace LabelPrinter.ViewModels
 		internal readonly IFilesProvider _filesProvider;
 		internal readonly ILoggerFacade _loggerFacade;
 		private readonly RibbonStatusBarModel _ribbonStatusBarModel;
+		private readonly IEventAggregator _eventAggregator;
 		private string[] _existingDepartments;
 		private string[] _existingDevices;
 		private bool _dataChanged;
@@ -43,6 +44,7 @@ namespace LabelPrinter.ViewModels
 			ILoggerFacade loggerFacade,
 			IEventAggregator eventAggregator)
 		{
+			_eventAggregator = eventAggregator;
 			_loggerFacade = loggerFacade;
 			_filesProvider = filesProvider;
 			_csvClientsImport = csvClientsImport;
@@ -139,24 +141,32 @@ namespace LabelPrinter.ViewModels
 					// with ids 0..4 present, three imported rows get 5, 6 and 7.
 					var lastId = Items.Any() ? Items.Max(i => i.Id) : -1;
 
-					using (var stream = new FileStream(fbd.FileName, FileMode.Open))
+					try
 					{
-						stream.Seek(0, SeekOrigin.Begin);
-
-						// Import and export both use code page 1250, so a file exported here reads
-						// back with the same characters.
-						using (var reader = new StreamReader(stream, Encoding.GetEncoding(1250)))
+						using (var stream = new FileStream(fbd.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 						{
-							var items = _csvClientsImport.Import(reader).ToArray();
-							Items.AddRange(items.Select(c =>
+							stream.Seek(0, SeekOrigin.Begin);
+
+							// Import and export both use code page 1250, so a file exported here reads
+							// back with the same characters.
+							using (var reader = new StreamReader(stream, Encoding.GetEncoding(1250)))
 							{
-								var result = _clientFactory.CreateClient(c);
-								// The id is assigned inside the lazy Select, so AddRange must
-								// enumerate it exactly once or ids would skip ahead.
-								result.Id = ++lastId;
-								return result;
-							}));
+								var items = _csvClientsImport.Import(reader).ToArray();
+								Items.AddRange(items.Select(c =>
+								{
+									var result = _clientFactory.CreateClient(c);
+									// The id is assigned inside the lazy Select, so AddRange must
+									// enumerate it exactly once or ids would skip ahead.
+									result.Id = ++lastId;
+									return result;
+								}));
+							}
 						}
+					}
+					catch (Exception e)
+					{
+						_eventAggregator.GetEvent<HandledExceptionEvent>()
+							.Publish(new HandledExceptionEventArgs(e, "Klienty se nepodařilo importovat"));
 					}
 				}
 			}
@@ -172,12 +182,20 @@ namespace LabelPrinter.ViewModels
 			{
 				if (fbd.ShowDialog() == DialogResult.OK)
 				{
-					using (var stream = new FileStream(fbd.FileName, FileMode.Create))
+					try
 					{
-						using (var writer = new StreamWriter(stream, Encoding.GetEncoding(1250)))
+						using (var stream = new FileStream(fbd.FileName, FileMode.Create))
 						{
-							_csvClientsImport.Export(writer, Items.Select(i => _clientFactory.CreateDto(i)));
+							using (var writer = new StreamWriter(stream, Encoding.GetEncoding(1250)))
+							{
+								_csvClientsImport.Export(writer, Items.Select(i => _clientFactory.CreateDto(i)));
+							}
 						}
+					}
+					catch (Exception e)
+					{
+						_eventAggregator.GetEvent<HandledExceptionEvent>()
+							.Publish(new HandledExceptionEventArgs(e, "Klienty se nepodařilo exportovat"));
 					}
 				}
 			}

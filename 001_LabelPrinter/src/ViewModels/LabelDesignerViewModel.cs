@@ -108,9 +108,11 @@ namespace LabelPrinter.ViewModels
                 else
                 {
                     var dto = _labelDtoFactory.Create(View.DiagramItemCollection, SelectedFormat.Id);
-                    _labelsManager.Save(dto, _activeFileNameModel.ActiveFilePath);
-                    _activeFileNameModel.Changed = false;
-                    View.ClearUndo();
+                    if (_labelsManager.Save(dto, _activeFileNameModel.ActiveFilePath))
+                    {
+                        _activeFileNameModel.Changed = false;
+                        View.ClearUndo();
+                    }
                 }
                 
             }, () => View?.HasChanges ?? false);
@@ -152,11 +154,11 @@ namespace LabelPrinter.ViewModels
                             {
                                 _messageBoxService.Show("Formát štítku " + dto.LabelFormatId + " není podporován", "Neznámý formát štítku", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                             }
+                            // Undo history is cleared only when a label was loaded; a cancelled
+                            // dialog or a failed load keeps the current design's history.
+                            View.ClearUndo();
                         }
                     }
-                    // Undo history is cleared even when the dialog was cancelled or the load
-                    // returned null.
-                    View.ClearUndo();
                 }
             });
             NewCommand = new DelegateCommand(() =>
@@ -207,7 +209,8 @@ namespace LabelPrinter.ViewModels
         public DelegateCommand RedoCommand { get; }
         /// <summary>
         /// Returns the chosen path after writing the label there, or null when the dialog was
-        /// cancelled; callers rely on null meaning nothing was saved.
+        /// cancelled or the label could not be written; callers rely on null meaning nothing was
+        /// saved.
         /// </summary>
         private string SaveAs()
         {
@@ -219,8 +222,7 @@ namespace LabelPrinter.ViewModels
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     var dto = _labelDtoFactory.Create(View.DiagramItemCollection, SelectedFormat.Id);
-                    _labelsManager.Save(dto, dlg.FileName);
-                    return dlg.FileName;
+                    return _labelsManager.Save(dto, dlg.FileName) ? dlg.FileName : null;
                 }
             }
             return null;
@@ -365,6 +367,7 @@ namespace LabelPrinter.ViewModels
                 }
                 else
                 {
+                    RefreshProperties();
                     ImageGroupEnabled = false;
                     TextGroupEnabled = false;
                 }
@@ -657,6 +660,7 @@ namespace LabelPrinter.ViewModels
             ClientsExists = _clientsRepository.GetClients().Any();
             RaisePropertyChanged(nameof(TextFromVisible));
             RaisePropertyChanged(nameof(FromDatabaseTextVisible));
+            RaisePropertyChanged(nameof(OwnTextVisible));
             _ribbonStatusBarModel.RightText = null;
         }
 

@@ -42,12 +42,11 @@ namespace LabelPrinter.Services.LabelPreviews
         /// </summary>
         public void PrintCalibrationMarks(Drawing.Graphics graphics, System.Collections.Generic.List<Drawing.RectangleF> clientSizes, float yOffset, float xOffset)
         {
-            // Only the top left corner is shifted by the offsets; right and bottom use the last
-            // rectangle as is.
+            // The offsets shift the whole area, so the marks keep the size of the labels.
             var  left = xOffset + clientSizes[0].X;
-            var right = clientSizes.Last().X + clientSizes.Last().Width;
+            var right = xOffset + clientSizes.Last().X + clientSizes.Last().Width;
             var  top = yOffset + clientSizes[0].Y;
-            var down = clientSizes.Last().Y + clientSizes.Last().Height;
+            var down = yOffset + clientSizes.Last().Y + clientSizes.Last().Height;
 
             var leftPx = _unitCalculator.ToPx(left, Dpi);
             // Minus one keeps the right and bottom marks inside the last pixel row and column of
@@ -136,7 +135,8 @@ namespace LabelPrinter.Services.LabelPreviews
                         // Font size is converted like a length so text scales with the label at
                         // the given Dpi.
                         var pixel = _unitCalculator.ToPx((float)captionLabelItemDto.FontSettings.FontSize, Dpi);
-                        Drawing.Font font = new Drawing.Font(new Drawing.FontFamily(captionLabelItemDto.FontSettings.FontFamily), pixel, fontStyle, Drawing.GraphicsUnit.Pixel);
+                        var fontFamily = new Drawing.FontFamily(captionLabelItemDto.FontSettings.FontFamily);
+                        Drawing.Font font = new Drawing.Font(fontFamily, pixel, fontStyle, Drawing.GraphicsUnit.Pixel);
                         var left = _unitCalculator.ToPx((float)captionLabelItemDto.LayoutSettingsDto.X, Dpi) + xOffset;
                         // Only the caption's own Y is offset here; top stays at yOffset for every
                         // item.
@@ -144,6 +144,9 @@ namespace LabelPrinter.Services.LabelPreviews
                         var width = _unitCalculator.ToPx((float)captionLabelItemDto.LayoutSettingsDto.Width, Dpi);
                         var height = _unitCalculator.ToPx((float)captionLabelItemDto.LayoutSettingsDto.Height, Dpi);
                         graphics.DrawString(text, font, Drawing.Brushes.Black, new Drawing.RectangleF(left, tmpTop, width, height), stringFormat);
+                        font.Dispose();
+                        fontFamily.Dispose();
+                        stringFormat.Dispose();
 #pragma warning restore CA1416
                         break;
                     }

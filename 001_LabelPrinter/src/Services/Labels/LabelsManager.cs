@@ -66,7 +66,7 @@ namespace LabelPrinter.Services.Labels
             {
                 LabelDto labelDto;
                 var serializer = CreateSerializer();
-                using (var fileStream = new FileStream(fileName, FileMode.Open))
+                using (var fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     labelDto = (LabelDto)serializer.ReadObject(fileStream);
                 }

@@ -52,51 +52,69 @@ namespace LabelPrinter.Services.Printer
             // Single throws if the label's format id is missing or appears more than once.
             var labelFormat = _labelFormatProvider.AvailableLabelFormats.Single(f => f.Id == labelDto.LabelFormatId);
 
-            var bmp = CreateBitmap(labelDto, client, yCorrection, xCorrection, labelFormat, printCalibrationMarks);
-
-            // RAW passes the bytes through the spooler unchanged, so the document must consist
-            // entirely of printer commands.
-            var documentInfo = new NativeMethods.DOC_INFO_1()
+            using (var bmp = CreateBitmap(labelDto, client, yCorrection, xCorrection, labelFormat, printCalibrationMarks))
             {
-                pDataType = "RAW",
-                pDocName = labelFormat.Name
-            };
-
-            IntPtr hPrinter = new IntPtr(0);
-
-            if (NativeMethods.OpenPrinter(printerName.Normalize(), out hPrinter, IntPtr.Zero))
-            {
-                if (NativeMethods.StartDocPrinter(hPrinter, 1, documentInfo))
+                // RAW passes the bytes through the spooler unchanged, so the document must consist
+                // entirely of printer commands.
+                var documentInfo = new NativeMethods.DOC_INFO_1()
                 {
-                    var document = GetDocument(bmp, yOffset, rowCount);
-                    IntPtr pUnmanagedBytes = Marshal.AllocCoTaskMem(document.Length);
-                    Marshal.Copy(document, 0, pUnmanagedBytes, document.Length);
-                    if (NativeMethods.StartPagePrinter(hPrinter))
-                    {
-                        NativeMethods.WritePrinter(hPrinter, pUnmanagedBytes, document.Length, out _);
-                        NativeMethods.EndPagePrinter(hPrinter);
-                    }
-                    else
-                    {
-                        // The parameterless Win32Exception takes the last Win32 error, which is
-                        // the error from the call that just failed.
-                        throw new Win32Exception();
-                    }
+                    pDataType = "RAW",
+                    pDocName = labelFormat.Name
+                };
 
-                    Marshal.FreeCoTaskMem(pUnmanagedBytes);
+                IntPtr hPrinter = new IntPtr(0);
 
-                    NativeMethods.EndDocPrinter(hPrinter);
+                if (NativeMethods.OpenPrinter(printerName.Normalize(), out hPrinter, IntPtr.Zero))
+                {
+                    try
+                    {
+                        if (NativeMethods.StartDocPrinter(hPrinter, 1, documentInfo))
+                        {
+                            IntPtr pUnmanagedBytes = IntPtr.Zero;
+                            try
+                            {
+                                var document = GetDocument(bmp, yOffset, rowCount);
+                                pUnmanagedBytes = Marshal.AllocCoTaskMem(document.Length);
+                                Marshal.Copy(document, 0, pUnmanagedBytes, document.Length);
+                                if (NativeMethods.StartPagePrinter(hPrinter))
+                                {
+                                    if (!NativeMethods.WritePrinter(hPrinter, pUnmanagedBytes, document.Length, out var written))
+                                    {
+                                        throw new Win32Exception();
+                                    }
+                                    if (written != document.Length)
+                                    {
+                                        throw new IOException($"Tiskárně bylo odesláno jen {written} z {document.Length} bajtů");
+                                    }
+                                    NativeMethods.EndPagePrinter(hPrinter);
+                                }
+                                else
+                                {
+                                    // The parameterless Win32Exception takes the last Win32 error, which is
+                                    // the error from the call that just failed.
+                                    throw new Win32Exception();
+                                }
+                            }
+                            finally
+                            {
+                                Marshal.FreeCoTaskMem(pUnmanagedBytes);
+                                NativeMethods.EndDocPrinter(hPrinter);
+                            }
+                        }
+                        else
+                        {
+                            throw new Win32Exception();
+                        }
+                    }
+                    finally
+                    {
+                        NativeMethods.ClosePrinter(hPrinter);
+                    }
                 }
                 else
                 {
                     throw new Win32Exception();
                 }
-
-                NativeMethods.ClosePrinter(hPrinter);
-            }
-            else
-            {
-                throw new Win32Exception();
             }
         }
 
@@ -184,6 +202,7 @@ namespace LabelPrinter.Services.Printer
                 }
             }
 
+            graphics.Dispose();
             return bmp;
         }
 

@@ -21,7 +21,7 @@ namespace LabelPrinter.Services.SymbolicNames
         {
             yield return new ClientSymbolicNameDesc("FirstName", "Jméno", "Jméno klienta", "{FirstName}");
             yield return new ClientSymbolicNameDesc("LastName", "Příjmení", "Příjmení klienta", "{LastName}");
-            yield return new ClientSymbolicNameDesc("FirstNameLastName", "Jméno a příjmení", "Příjmení klienta", "{FirstName} {LastName}");
+            yield return new ClientSymbolicNameDesc("FirstNameLastName", "Jméno a příjmení", "Jméno a příjmení klienta", "{FirstName} {LastName}");
             yield return new ClientSymbolicNameDesc("Department", "Oddělení", "Oddělení klienta", "{Department}");
             yield return new ClientSymbolicNameDesc("Role", "Zařazení", "Zařazení klienta", "{Role}");
             yield return new ClientSymbolicNameDesc("Title", "Titul", "Titul klienta", "{Title}");
