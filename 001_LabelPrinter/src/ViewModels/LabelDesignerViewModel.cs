@@ -352,12 +352,10 @@ namespace LabelPrinter.ViewModels
                     switch (_selectedItem)
                     {
                         case DiagramShape _:
-                            RefreshProperties();
                             ImageGroupEnabled = false;
                             TextGroupEnabled = true;                            
                             break;
                         case DiagramImage _:
-                            RefreshProperties();
                             ImageGroupEnabled = true;
                             TextGroupEnabled = false;
                             break;
@@ -367,11 +365,11 @@ namespace LabelPrinter.ViewModels
                 }
                 else
                 {
-                    RefreshProperties();
                     ImageGroupEnabled = false;
                     TextGroupEnabled = false;
                 }
-                
+
+                RefreshProperties();
                 RaisePropertyChanged();
                 // The fit commands depend on a selection, so their CanExecute must be re-queried
                 // on every change.

@@ -1,7 +1,6 @@
 using System.Globalization;
 using System.Windows;
 using System.Windows.Markup;
-using Prism.Commands;
 using Prism.Interactivity;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
