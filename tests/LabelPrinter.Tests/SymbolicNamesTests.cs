@@ -48,9 +48,9 @@ namespace LabelPrinter.Tests
         {
             var args = new Dictionary<string, object> { { "N", 3 }, { "A.B", "x" } };
 
-            Assert.Equal("{03-x}", FormatNamedB.FormatSymbolicNamed("{{{N:D2}-{A.B}}}", args));
-            Assert.Throws<FormatException>(() => FormatNamedB.FormatSymbolicNamed("{N} {Unknown}", args));
-            Assert.Throws<FormatException>(() => FormatNamedB.FormatNamed("{Unknown}", args));
+            Assert.Equal("{03-x}", NamedFormatter.FormatSymbolicNamed("{{{N:D2}-{A.B}}}", args));
+            Assert.Throws<FormatException>(() => NamedFormatter.FormatSymbolicNamed("{N} {Unknown}", args));
+            Assert.Throws<FormatException>(() => NamedFormatter.FormatNamed("{Unknown}", args));
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 
 namespace LabelPrinter.Services.SymbolicNames
 {
-    public static class FormatNamedB
+    public static class NamedFormatter
     {
         /// <summary>
         /// Matches {Id} or {A.B}, optionally with a format such as {Id:N2} or {Id,-5:N2}. An
