@@ -18,8 +18,7 @@ namespace LabelPrinter.Services.SymbolicNames
         protected override string GetTextValueInt(ClientDto client)
         {
             var d = typeof(ClientDto).GetProperties().ToDictionary(p => p.Name, p => p.GetValue(client));
-            var ret = NamedFormatter.FormatNamed(TextPattern, d);
-            return ret;
+            return NamedFormatter.FormatNamed(TextPattern, d);
         }
 
         public string TextPattern { get; }

@@ -40,12 +40,9 @@ namespace LabelPrinter.Services.SymbolicNames
 
             if (args == null) args = new Dictionary<string, object>();
 
-            var res = _formatNamedRegex.Matches(format);
-
             foreach (Match m in _formatNamedRegex.Matches(format))
             {
                 Group idGroup = m.Groups["id"];
-                Group paramGroup = m.Groups["param"];
 
                 if (!args.ContainsKey(idGroup.ToString()))
                 {
@@ -62,8 +59,6 @@ namespace LabelPrinter.Services.SymbolicNames
             {
                 _formatNamedRegex = new Regex(FormatSymbolicRegexString, RegexOptions.Compiled);
             }
-
-            _formatNamedRegex.Matches(format);
 
             StringBuilder res = new StringBuilder();
             int reformatedPos = 0;

@@ -68,7 +68,7 @@ namespace LabelPrinter.Services.SymbolicNames
             var first = GetAvailableSymbolicNames().Skip(number).FirstOrDefault();
             var caption = first?.Caption;
 
-            return caption is null ? "Nový text" : GetSymoblicText(caption); ;
+            return caption is null ? "Nový text" : GetSymoblicText(caption);
         }
 
         public string GetSymoblicText(string caption)
