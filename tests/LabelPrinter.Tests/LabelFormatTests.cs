@@ -16,7 +16,7 @@ namespace LabelPrinter.Tests
 
             Assert.Equal(new[] { 39d, 16d, -1d, -2d }, new[] { format.Width, format.Height, format.X, format.Y });
             var again = provider.AvailableLabelFormats.Single(f => f.Id == "2x38x14");
-            Assert.Equal(new double?[] { 38, 14, 3, 3, 0 }, new[] { again.Width, again.Height, again.XMidleOffset, again.YMiddleOffset, again.XSideOffset });
+            Assert.Equal(new double?[] { 38, 14, 3, 3, 0 }, new[] { again.Width, again.Height, again.XMiddleOffset, again.YMiddleOffset, again.XSideOffset });
         }
     }
 }

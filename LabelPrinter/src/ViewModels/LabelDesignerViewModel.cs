@@ -252,7 +252,7 @@ namespace LabelPrinter.ViewModels
                 var desc = _symbolicNamesProvider.FindDescById(value);
                 if (desc == null) return;
                 
-                string newContent = _symbolicNamesProvider.GetSymoblicText(desc.Caption);
+                string newContent = _symbolicNamesProvider.GetSymbolicText(desc.Caption);
 
                 View.ExecuteInTransaction((t) =>
                 {

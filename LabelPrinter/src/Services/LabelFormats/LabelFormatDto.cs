@@ -6,11 +6,11 @@ namespace LabelPrinter.Services.LabelFormats
     public class LabelFormatDto
     {
         public LabelFormatDto(string id, string name, double x, double y, double width, double height, int widthCount, 
-            double? xMidleOffset = null, double? yMidleOffset = null, double? xSideOffset = null)
+            double? xMiddleOffset = null, double? yMiddleOffset = null, double? xSideOffset = null)
         {
             XSideOffset = xSideOffset;
-            YMiddleOffset = yMidleOffset;
-            XMidleOffset = xMidleOffset;
+            YMiddleOffset = yMiddleOffset;
+            XMiddleOffset = xMiddleOffset;
             Y = y;
             X = x;
             WidthCount = widthCount;
@@ -30,7 +30,7 @@ namespace LabelPrinter.Services.LabelFormats
         /// <summary>
         /// Optional gaps between and beside labels; null means none was given for the format.
         /// </summary>
-        public double? XMidleOffset { get; }
+        public double? XMiddleOffset { get; }
         public double? YMiddleOffset { get; }
         public double? XSideOffset { get; }
 

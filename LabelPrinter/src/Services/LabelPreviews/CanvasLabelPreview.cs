@@ -220,7 +220,7 @@ namespace LabelPrinter.Services.LabelPreviews
         /// Rebuilds the canvas from scratch: one label cell repeated WidthCount times across, sized
         /// from the format.
         /// </summary>
-        public void Preview(Canvas canvas, LabelDto labelDto, ClientDto client, string backgroungPicture)
+        public void Preview(Canvas canvas, LabelDto labelDto, ClientDto client, string backgroundPicture)
         {
             canvas.Children.Clear();
 
@@ -229,10 +229,10 @@ namespace LabelPrinter.Services.LabelPreviews
             canvas.Width = _unitCalculator.ToUnits(labelFormat.Width) * labelFormat.WidthCount;
             // Background is a file path or URI and is stretched uniformly over the whole row of
             // labels.
-            if (backgroungPicture != null)
+            if (backgroundPicture != null)
             {
                 var image = new System.Windows.Controls.Image();
-                image.Source = new BitmapImage(new System.Uri(backgroungPicture));
+                image.Source = new BitmapImage(new System.Uri(backgroundPicture));
                 image.Width = canvas.Width;
                 image.Height = canvas.Height;
                 image.Stretch = Stretch.Uniform;

@@ -130,9 +130,9 @@ namespace LabelPrinter.Services.Printer
 
             var labelHeight = (float)labelFormat.Height;
 
-            if (labelFormat.XMidleOffset != null)
+            if (labelFormat.XMiddleOffset != null)
             {
-                labelWidth += (float)labelFormat.XMidleOffset * (labelFormat.WidthCount - 1);
+                labelWidth += (float)labelFormat.XMiddleOffset * (labelFormat.WidthCount - 1);
             }
 
             if (labelFormat.YMiddleOffset != null)
@@ -170,9 +170,9 @@ namespace LabelPrinter.Services.Printer
                 var area = new RectangleF(x, y, width, height);
                 labelDrawingArea.Add(area);
                 x += width;
-                if (labelFormat.XMidleOffset != null)
+                if (labelFormat.XMiddleOffset != null)
                 {
-                    x += (float)labelFormat.XMidleOffset;
+                    x += (float)labelFormat.XMiddleOffset;
                 }
             }
 

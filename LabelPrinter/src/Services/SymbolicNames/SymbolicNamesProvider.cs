@@ -68,10 +68,10 @@ namespace LabelPrinter.Services.SymbolicNames
             var first = GetAvailableSymbolicNames().Skip(number).FirstOrDefault();
             var caption = first?.Caption;
 
-            return caption is null ? "Nový text" : GetSymoblicText(caption);
+            return caption is null ? "Nový text" : GetSymbolicText(caption);
         }
 
-        public string GetSymoblicText(string caption)
+        public string GetSymbolicText(string caption)
         {
             return "{" + caption + "}";
         }
