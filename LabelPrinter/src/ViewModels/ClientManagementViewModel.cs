@@ -129,13 +129,13 @@ namespace LabelPrinter.ViewModels
 
 		private void ExecuteImport()
 		{
-			using (var fbd = new OpenFileDialog
+			using (var dlg = new OpenFileDialog
 			{
 				Filter = "CSV soubor (*.csv)|*.csv",
 				DefaultExt = "csv"
 			})
 			{
-				if (fbd.ShowDialog() == DialogResult.OK)
+				if (dlg.ShowDialog() == DialogResult.OK)
 				{
 					// New ids continue after the current maximum, or start at 0 for an empty list;
 					// with ids 0..4 present, three imported rows get 5, 6 and 7.
@@ -143,7 +143,7 @@ namespace LabelPrinter.ViewModels
 
 					try
 					{
-						using (var stream = new FileStream(fbd.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+						using (var stream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 						{
 							stream.Seek(0, SeekOrigin.Begin);
 
@@ -174,17 +174,17 @@ namespace LabelPrinter.ViewModels
 
 		private void ExecuteExport()
 		{
-			using (var fbd = new SaveFileDialog
+			using (var dlg = new SaveFileDialog
 			{
 				Filter = "CSV soubor (*.csv)|*.csv",
 				DefaultExt = "csv"
 			})
 			{
-				if (fbd.ShowDialog() == DialogResult.OK)
+				if (dlg.ShowDialog() == DialogResult.OK)
 				{
 					try
 					{
-						using (var stream = new FileStream(fbd.FileName, FileMode.Create))
+						using (var stream = new FileStream(dlg.FileName, FileMode.Create))
 						{
 							using (var writer = new StreamWriter(stream, Encoding.GetEncoding(1250)))
 							{

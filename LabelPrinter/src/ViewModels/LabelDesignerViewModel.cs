@@ -80,7 +80,7 @@ namespace LabelPrinter.ViewModels
             // dispatcher has no higher work; it is the only place Save/SaveAs availability, the
             // Changed flag and CanUndo/CanRedo are refreshed.
             var dispatcherTimer = new DispatcherTimer(DispatcherPriority.ApplicationIdle);
-            dispatcherTimer.Tick += ComponentDispatcher_ThreadIdle;
+            dispatcherTimer.Tick += DispatcherTimer_Tick;
             dispatcherTimer.Start();
 
             AvailableSymbolicNames = symbolicNamesProvider.GetAvailableSymbolicNames().ToArray();
@@ -391,12 +391,12 @@ namespace LabelPrinter.ViewModels
             }
             set
             {
-                var ds = SelectedItem as DiagramImage;
-                if (ds == null) return;
+                var di = SelectedItem as DiagramImage;
+                if (di == null) return;
 
                 View.ExecuteInTransaction((t) =>
                 {
-                    DiagramPropertyActions.SetItemProperty(t, ds, value, PropertyDescriptorHelper.GetProperty<DiagramImage, object>(d => d.Image));
+                    DiagramPropertyActions.SetItemProperty(t, di, value, PropertyDescriptorHelper.GetProperty<DiagramImage, object>(d => d.Image));
                 });
                 
                 RaisePropertyChanged();
@@ -619,7 +619,7 @@ namespace LabelPrinter.ViewModels
             set => SetProperty(ref _canRedo, value);
         }
 
-        private void ComponentDispatcher_ThreadIdle(object sender, EventArgs e)
+        private void DispatcherTimer_Tick(object sender, EventArgs e)
         {
             SaveAsCommand.RaiseCanExecuteChanged();
             SaveCommand.RaiseCanExecuteChanged();

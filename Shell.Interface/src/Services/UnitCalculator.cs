@@ -12,7 +12,7 @@ namespace Shell.Interface.Services
         /// <summary>
         /// 1 pixel is 0.75 point at 96 DPI: 16 px gives 12.0, rounded to one decimal.
         /// </summary>
-        public double PixelsToPoints(double points) => Math.Round(points * 0.75, 1);
+        public double PixelsToPoints(double pixels) => Math.Round(pixels * 0.75, 1);
         public double PointsToPixel(double points) => Math.Round(points * 96 / 72, 1);
 
         /// <summary>

@@ -308,12 +308,12 @@ namespace LabelPrinter.Services.Printer
             var threshold = 127;
             var index = 0;
             double multiplier = (double)bitmap.Width / bitmap.Width;
-            int scale = (int)(bitmap.Height * multiplier);
+            int height = (int)(bitmap.Height * multiplier);
             int width = (int)(bitmap.Width * multiplier);
-            var dimensions = scale * width;
+            var dimensions = height * width;
             var dots = new BitArray(dimensions);
 
-            for (var y = 0; y < scale; y++)
+            for (var y = 0; y < height; y++)
             {
                 for (var x = 0; x < width; x++)
                 {
