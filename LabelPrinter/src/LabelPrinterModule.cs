@@ -66,7 +66,7 @@ namespace LabelPrinter
       // Restore the last page before the activation check, so the page is already requested when
       // the serial number dialog opens.
       var settings = _container.Resolve<SettingsProvider>().LoadSettings();
-      if ((settings.LastPage != null))
+      if (settings.LastPage != null)
       {
         _regionManager.RequestNavigate(Constants.RegionNames.Content, settings.LastPage);
       }

@@ -20,10 +20,10 @@ namespace LabelPrinter.Services.Files
             _finalFolder = Path.Combine(applicationData, _aposFolderName, _moduleName);
             Directory.CreateDirectory(_finalFolder);
 
-            var myDocuments = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+            var commonDocuments = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
             // Labels and pictures share one folder; label files there are listed by the .sti
             // extension.
-            LabelsFolder = Path.Combine(myDocuments, _aposFolderName, "Štítky");
+            LabelsFolder = Path.Combine(commonDocuments, _aposFolderName, "Štítky");
             PicturesFolder = LabelsFolder;
             // CreateDirectory does nothing if the folder already exists, so repeated construction
             // is harmless.

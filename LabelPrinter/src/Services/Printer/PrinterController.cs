@@ -222,7 +222,7 @@ namespace LabelPrinter.Services.Printer
                 // Each chunk is written as a single byte, so the feed is split into chunks. An
                 // offset of 600 px is sent as 255, 255 and 90; zero or negative offsets send
                 // nothing.
-                for (int i = _unitCalculator.ToPx(yOffset, _dpi); i > 0; i -= 255)
+                for (int i = _unitCalculator.ToPx(yOffset, _dpi); i > 0; i -= byte.MaxValue)
                 {
                     byte numOfDots = i > byte.MaxValue ? byte.MaxValue : (byte)i;
                     bw.Write(new byte[] { 27, 74, numOfDots });
@@ -326,7 +326,7 @@ namespace LabelPrinter.Services.Printer
                 }
             }
 
-            return new BitmapData(dots, (int)(bitmap.Height * multiplier), (int)(bitmap.Width * multiplier));
+            return new BitmapData(dots, height, width);
         }
     }
 }
