@@ -64,56 +64,47 @@ namespace LabelPrinter.Services.Printer
 
                 IntPtr hPrinter = new IntPtr(0);
 
-                if (NativeMethods.OpenPrinter(printerName.Normalize(), out hPrinter, IntPtr.Zero))
+                // The parameterless Win32Exception takes the last Win32 error, which is the error
+                // from the call that just failed.
+                if (!NativeMethods.OpenPrinter(printerName.Normalize(), out hPrinter, IntPtr.Zero))
                 {
+                    throw new Win32Exception();
+                }
+                try
+                {
+                    if (!NativeMethods.StartDocPrinter(hPrinter, 1, documentInfo))
+                    {
+                        throw new Win32Exception();
+                    }
+                    IntPtr pUnmanagedBytes = IntPtr.Zero;
                     try
                     {
-                        if (NativeMethods.StartDocPrinter(hPrinter, 1, documentInfo))
-                        {
-                            IntPtr pUnmanagedBytes = IntPtr.Zero;
-                            try
-                            {
-                                var document = GetDocument(bmp, yOffset, rowCount);
-                                pUnmanagedBytes = Marshal.AllocCoTaskMem(document.Length);
-                                Marshal.Copy(document, 0, pUnmanagedBytes, document.Length);
-                                if (NativeMethods.StartPagePrinter(hPrinter))
-                                {
-                                    if (!NativeMethods.WritePrinter(hPrinter, pUnmanagedBytes, document.Length, out var written))
-                                    {
-                                        throw new Win32Exception();
-                                    }
-                                    if (written != document.Length)
-                                    {
-                                        throw new IOException($"Tiskárně bylo odesláno jen {written} z {document.Length} bajtů");
-                                    }
-                                    NativeMethods.EndPagePrinter(hPrinter);
-                                }
-                                else
-                                {
-                                    // The parameterless Win32Exception takes the last Win32 error, which is
-                                    // the error from the call that just failed.
-                                    throw new Win32Exception();
-                                }
-                            }
-                            finally
-                            {
-                                Marshal.FreeCoTaskMem(pUnmanagedBytes);
-                                NativeMethods.EndDocPrinter(hPrinter);
-                            }
-                        }
-                        else
+                        var document = GetDocument(bmp, yOffset, rowCount);
+                        pUnmanagedBytes = Marshal.AllocCoTaskMem(document.Length);
+                        Marshal.Copy(document, 0, pUnmanagedBytes, document.Length);
+                        if (!NativeMethods.StartPagePrinter(hPrinter))
                         {
                             throw new Win32Exception();
                         }
+                        if (!NativeMethods.WritePrinter(hPrinter, pUnmanagedBytes, document.Length, out var written))
+                        {
+                            throw new Win32Exception();
+                        }
+                        if (written != document.Length)
+                        {
+                            throw new IOException($"Tiskárně bylo odesláno jen {written} z {document.Length} bajtů");
+                        }
+                        NativeMethods.EndPagePrinter(hPrinter);
                     }
                     finally
                     {
-                        NativeMethods.ClosePrinter(hPrinter);
+                        Marshal.FreeCoTaskMem(pUnmanagedBytes);
+                        NativeMethods.EndDocPrinter(hPrinter);
                     }
                 }
-                else
+                finally
                 {
-                    throw new Win32Exception();
+                    NativeMethods.ClosePrinter(hPrinter);
                 }
             }
         }
